@@ -1,0 +1,10 @@
+namespace Prisatia
+{
+    static class Config
+    {
+        private const string SERVER_URL = "http://www.game-server.example:10000/Account/src/process/";
+
+        public static readonly string REGISTER_URL = SERVER_URL + "register.php";
+        public static readonly string LOGIN_URL = SERVER_URL + "login.php";
+    }
+}
