@@ -197,7 +197,7 @@ namespace Prisatia
             {
                 AccountLoginResult accountLoginResult = JsonUtil.JsonToObject<AccountLoginResult>(responseData);
 
-                m_UserInfo = new UserInfo(jsonObject.user_name, accountLoginResult.uid, accountLoginResult.session, accountLoginResult.key);
+                m_UserInfo = accountLoginResult.code == 0 ? new UserInfo(jsonObject.user_name, accountLoginResult.uid, accountLoginResult.session, accountLoginResult.key) : null;
 
                 listener(accountLoginResult.code, accountLoginResult.message, m_UserInfo);
             }

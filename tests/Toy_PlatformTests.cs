@@ -88,6 +88,7 @@ namespace Prisatia.Tests
             int refused = 0;
             s_platform.Login("login", "wrong", (code, message, info) => refused = code);
             Assert.NotEqual(0, refused);
+            Assert.False(s_platform.IsLogin());
         }
 
         [Fact]
